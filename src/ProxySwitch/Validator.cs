@@ -7,7 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.Text.RegularExpressions;
 
-using LukeSkywalker.IPNetwork;
+using IPNetwork = System.Net.IPNetwork2;
 
 namespace ProxySwitch
 {
