@@ -105,6 +105,7 @@ namespace ProxySwitch
             this.addressColumn,
             this.ruleColumn,
             this.bypassColumn});
+            this.listViewProxy.CheckBoxes = true;
             this.listViewProxy.FullRowSelect = true;
             this.listViewProxy.GridLines = true;
             this.listViewProxy.HideSelection = false;

@@ -144,7 +144,7 @@ namespace ProxySwitch
                 Visible = true,
                 Icon = Properties.Resources.Globe,
                 BalloonTipIcon = ToolTipIcon.Info,
-                BalloonTipText = "Proxy " + (Network.ProxyEnabled ? "disabled" : Network.SystemProxy.Address),
+                BalloonTipText = "Proxy " + (Network.ProxyEnabled ? "set to " + Network.SystemProxy.Address : "disabled"),
                 BalloonTipTitle = "Simple Proxy Switch",
                 Text = "Simple Proxy Switch"
             })
@@ -164,9 +164,14 @@ namespace ProxySwitch
                     }
 
                     Log.Debug("Showing NotifyIcon");
-                    notifyIcon.ShowBalloonTip((int)TimeSpan.FromSeconds(10).TotalSeconds);
+                    notifyIcon.ShowBalloonTip((int)TimeSpan.FromSeconds(10).TotalMilliseconds);
 
-                    resetEvnt.WaitOne();
+                    // The close arrives as a window message, so messages are processed while
+                    // waiting.
+                    while (!resetEvnt.WaitOne(100))
+                    {
+                        Application.DoEvents();
+                    }
                     Log.Debug("NotifyIcon closed");
                 }
             }
