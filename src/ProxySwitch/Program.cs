@@ -102,15 +102,16 @@ namespace ProxySwitch
                 else
                 {
                     Log.Debug("Getting running process");
-                    var runningInstance = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).FirstOrDefault();
+                    var runningInstance = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).FirstOrDefault(process => process.Id != Process.GetCurrentProcess().Id);
 
-                    if (runningInstance.StartInfo.Arguments.Length == 0)
+                    // Only the window app has a main window; the headless run has none.
+                    if (runningInstance.MainWindowHandle != IntPtr.Zero)
                     {
                         Log.Debug("Process is running window app");
                         try
                         {
                             Log.Debug("Try to focus main window");
-                            Control.FromHandle(runningInstance.MainWindowHandle).Show();
+                            SetForegroundWindow(runningInstance.MainWindowHandle);
                             Environment.ExitCode = 0;
                         }
                         catch (Exception ex)
@@ -176,6 +177,9 @@ namespace ProxySwitch
                 }
             }
         }
+
+        [DllImport("user32.dll")]
+        private static extern bool SetForegroundWindow(IntPtr hWnd);
 
         private static void Application_ThreadException(object sender, ThreadExceptionEventArgs e)
         {
