@@ -135,7 +135,8 @@ namespace ProxySwitch
         }
 
         /// <summary>
-        /// Blocks the calling thread until BalloonTipClosed fires. Nothing else sets the event.
+        /// Blocks the calling thread until BalloonTipClosed or BalloonTipClicked fires; a click
+        /// closes the balloon without BalloonTipClosed. Nothing else sets the event.
         /// </summary>
         private static void ShowNotifyIconAndWait()
         {
@@ -154,9 +155,10 @@ namespace ProxySwitch
 
                 using (var resetEvnt = new ManualResetEvent(false))
                 {
-                    // The handler is attached before ShowBalloonTip, so an early close cannot be
+                    // The handlers are attached before ShowBalloonTip, so an early close cannot be
                     // missed.
                     notifyIcon.BalloonTipClosed += (sender, evtArgs) => resetEvnt.Set();
+                    notifyIcon.BalloonTipClicked += (sender, evtArgs) => resetEvnt.Set();
 
                     // The shown handler is attached only when debug logging is on.
                     if (Log.IsDebugEnabled)

@@ -60,6 +60,27 @@ namespace ProxySwitch.Tests
             Assert.That(watch.Elapsed, Is.GreaterThan(TimeSpan.FromSeconds(9)));
         }
 
+        [Test, Timeout(20000)]
+        public void ApplyProxyEndsWhenTheBalloonIsClicked()
+        {
+            Save(Current);
+            var timer = new Timer { Interval = 500 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (var balloon in Application.OpenForms.Cast<Form>().Where(form => form.Text.StartsWith("Proxy")).ToList())
+                {
+                    typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(balloon, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                }
+            };
+            timer.Start();
+            var watch = Stopwatch.StartNew();
+
+            Main("/applyProxy");
+
+            timer.Dispose();
+            Assert.That(watch.Elapsed, Is.LessThan(TimeSpan.FromSeconds(5)));
+        }
+
         [Test]
         public void ApplyProxyChangesNothingWhenNoNetworkMatches()
         {
