@@ -114,12 +114,14 @@ namespace Win32
 
             // A missing value is read as an empty string, and a missing ProxyEnable counts as
             // disabled.
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings, true);
-            Log.DebugFormat("Opened registry key {0}", RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings);
-            
-            proxyAddress = Convert.ToString(key.GetValue(RegValue_ProxyServer, null));
-            bypass = Convert.ToString(key.GetValue(RegValue_ProxyOverride, null));
-            return Convert.ToBoolean(key.GetValue(RegValue_ProxyEnable, 0));
+            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings, true))
+            {
+                Log.DebugFormat("Opened registry key {0}", RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings);
+
+                proxyAddress = Convert.ToString(key.GetValue(RegValue_ProxyServer, null));
+                bypass = Convert.ToString(key.GetValue(RegValue_ProxyOverride, null));
+                return Convert.ToBoolean(key.GetValue(RegValue_ProxyEnable, 0));
+            }
         }
 
         public static bool ProxyEnabled
@@ -130,11 +132,13 @@ namespace Win32
 
                 try
                 {
-                    RegistryKey key = Registry.CurrentUser.OpenSubKey(RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings, true);
-                    Log.DebugFormat("Opened registry key {0}", RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings);
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings, true))
+                    {
+                        Log.DebugFormat("Opened registry key {0}", RegKey_SoftwareMicrosoftWindowsCurrentversionInternetSettings);
 
-                    // Any failure, a missing key included, is logged and reported as disabled.
-                    return Convert.ToBoolean(key.GetValue(RegValue_ProxyEnable, 0));
+                        // Any failure, a missing key included, is logged and reported as disabled.
+                        return Convert.ToBoolean(key.GetValue(RegValue_ProxyEnable, 0));
+                    }
                 }
                 catch (Exception ex)
                 {
