@@ -102,7 +102,8 @@ namespace ProxySwitch
                 else
                 {
                     Log.Debug("Getting running process");
-                    var runningInstance = Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName).FirstOrDefault(process => process.Id != Process.GetCurrentProcess().Id);
+                    var currentProcess = Process.GetCurrentProcess();
+                    var runningInstance = Process.GetProcessesByName(currentProcess.ProcessName).FirstOrDefault(process => process.Id != currentProcess.Id);
 
                     // Only the window app has a main window; the headless run has none.
                     if (runningInstance.MainWindowHandle != IntPtr.Zero)
