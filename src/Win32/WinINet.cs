@@ -91,18 +91,18 @@ namespace Win32
 
             // The registry writes do not reach running processes by themselves. A zero handle
             // notifies all of them, and the change notice is sent before the refresh.
-            bool returnValue = InternetSetOption(IntPtr.Zero, INTERNET_OPTION_SETTINGS_CHANGED, IntPtr.Zero, 0);
-            bool returnValue2 = InternetSetOption(IntPtr.Zero, INTERNET_OPTION_REFRESH, IntPtr.Zero, 0);
+            bool settingsChanged = InternetSetOption(IntPtr.Zero, INTERNET_OPTION_SETTINGS_CHANGED, IntPtr.Zero, 0);
+            bool refreshed = InternetSetOption(IntPtr.Zero, INTERNET_OPTION_REFRESH, IntPtr.Zero, 0);
 
             if (Log.IsDebugEnabled)
             {
-                Log.DebugFormat("Proxy {0} set and {1} refreshed", returnValue ? "successfully" : "not",
-                     returnValue2 ? "successfully" : "not");
+                Log.DebugFormat("Proxy {0} set and {1} refreshed", settingsChanged ? "successfully" : "not",
+                     refreshed ? "successfully" : "not");
             }
 
             // False means a notification failed; the registry already holds the new values either
             // way.
-            return returnValue && returnValue2;
+            return settingsChanged && refreshed;
         }
 
         /// <summary>
