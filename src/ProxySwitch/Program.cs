@@ -154,12 +154,12 @@ namespace ProxySwitch
             {
                 Log.Debug("NotifyIcon initialized");
 
-                using (var resetEvnt = new ManualResetEvent(false))
+                using (var balloonClosed = new ManualResetEvent(false))
                 {
                     // The handlers are attached before ShowBalloonTip, so an early close cannot be
                     // missed.
-                    notifyIcon.BalloonTipClosed += (sender, evtArgs) => resetEvnt.Set();
-                    notifyIcon.BalloonTipClicked += (sender, evtArgs) => resetEvnt.Set();
+                    notifyIcon.BalloonTipClosed += (sender, evtArgs) => balloonClosed.Set();
+                    notifyIcon.BalloonTipClicked += (sender, evtArgs) => balloonClosed.Set();
 
                     // The shown handler is attached only when debug logging is on.
                     if (Log.IsDebugEnabled)
@@ -172,7 +172,7 @@ namespace ProxySwitch
 
                     // The close arrives as a window message, so messages are processed while
                     // waiting.
-                    while (!resetEvnt.WaitOne(100))
+                    while (!balloonClosed.WaitOne(100))
                     {
                         Application.DoEvents();
                     }
