@@ -74,14 +74,14 @@ namespace ProxySwitch
                     logonTrigger.Enabled = true;
                     task.Triggers.Add(logonTrigger);
 
-                    using (var dailytrigger = new DailyTrigger { DaysInterval = 1 })
+                    using (var dailyTrigger = new DailyTrigger { DaysInterval = 1 })
                     {
-                        dailytrigger.Enabled = true;
+                        dailyTrigger.Enabled = true;
                         // A 5-minute interval repeated for 1 day on a daily trigger covers the
                         // whole day, which is 24 * 60 / 5 = 288 runs per day.
-                        dailytrigger.Repetition.Interval = TimeSpan.FromMinutes(5);
-                        dailytrigger.Repetition.Duration = TimeSpan.FromDays(1);
-                        task.Triggers.Add(dailytrigger);
+                        dailyTrigger.Repetition.Interval = TimeSpan.FromMinutes(5);
+                        dailyTrigger.Repetition.Duration = TimeSpan.FromDays(1);
+                        task.Triggers.Add(dailyTrigger);
 
                         Log.Debug("Creating action");
                         // The action reruns this executable with "/applyProxy", the argument Main
