@@ -25,8 +25,8 @@ namespace ProxySwitch
                 return IPNetwork.ValidNetmask(ipAddr);
             }
 
-            IPNetwork iPNetwork;
-            if (IPNetwork.TryParse(networkMask, out iPNetwork))
+            IPNetwork ipNetwork;
+            if (IPNetwork.TryParse(networkMask, out ipNetwork))
             {
                 return true;
             }
