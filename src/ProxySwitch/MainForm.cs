@@ -63,8 +63,7 @@ namespace ProxySwitch
                     if (editForm.ShowDialog(this) == DialogResult.OK)
                     {
                         Log.Debug("Proxy edir form successfully closed");
-                        var setting = editForm.Setting;
-                        listViewProxy.Items.Add(new ProxyListViewItem(setting));
+                        listViewProxy.Items.Add(new ProxyListViewItem(editForm.Setting));
                     }
                     else
                     {
@@ -215,8 +214,7 @@ namespace ProxySwitch
             Log.Debug("Saving current setting");
             var settings = listViewProxy.Items.Cast<ProxyListViewItem>().Select(item => item.Setting).ToList();
 
-            var value = XmlSerializer<List<ProxySetting>>.Serialize(settings);
-            Properties.Settings.Default.ProxySettings = value;
+            Properties.Settings.Default.ProxySettings = XmlSerializer<List<ProxySetting>>.Serialize(settings);
             Properties.Settings.Default.Save();
             Log.Debug("setting saved");
         }
